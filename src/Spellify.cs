@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Web;
+using System.Web.Configuration;
 
 namespace Spellify.spellify
 {
@@ -26,7 +27,7 @@ namespace Spellify.spellify
 			language = context.Request.QueryString["lang"];
 
 			// The end-point of the proxy service
-			string sSpellProxy = "https://www.google.com/tbproxy/spell?lang=" + HttpUtility.UrlEncode(language);
+			string sSpellProxy = WebConfigurationManager.AppSettings["SpellProxy"] + "?lang=" + HttpUtility.UrlEncode(language);
 
 			// This string is used to collect all raw data
 			// from the POST made by the browser.  We use a
