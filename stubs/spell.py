@@ -11,7 +11,7 @@ class Spell(BaseHTTPRequestHandler):
 	def do_POST(self):
 		lang = parse_qs(urlparse(self.path).query).get('lang', [''])[0]
 		text = ElementTree.fromstring(self.rfile.read(int(self.headers['Content-Length']))).findtext('text') or ''
-		aspell = subprocess.run(['aspell', '-a', '--encoding=utf-8', '--lang=' + lang], input='^' + text.translate({10: 32, 13: 32}) + '\n', capture_output=True, text=True, encoding='utf-8')
+		aspell = subprocess.run(['aspell', '-a', '--encoding=utf-8', '--lang=' + lang], input='^' + text.translate({10: 32, 13: 32}) + '\n', capture_output=True, encoding='utf-8')
 		found = ''
 		for line in aspell.stdout.splitlines():
 			if line.startswith(('&', '#')):
