@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -42,7 +41,7 @@ namespace Spellify.spellify
 			finally
 			{
 				if (stream != null)
-					((IDisposable)stream).Dispose();
+					stream.Dispose();
 			}
 
 			// Prepare the request to be made to the web service
@@ -65,7 +64,7 @@ namespace Spellify.spellify
 			finally
 			{
 				if (requestWriter != null)
-					((IDisposable)requestWriter).Dispose();
+					requestWriter.Dispose();
 			}
 
 			// Make the request to the web service and get the
@@ -84,7 +83,7 @@ namespace Spellify.spellify
 			finally
 			{
 				if (objStreamReader != null)
-					((IDisposable)objStreamReader).Dispose();
+					objStreamReader.Dispose();
 			}
 		}
 
